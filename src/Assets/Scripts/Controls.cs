@@ -315,7 +315,7 @@ public class Controls : MonoBehaviour
 
             int savedDeathCount = PlayerPrefs.GetInt("Total Death Count");
             savedDeathCount += 1;
-            PlayerPrefs.SetInt("DeathCount", savedDeathCount);
+            PlayerPrefs.SetInt("Total Death Count", savedDeathCount);
 
             //for every playthrough
             int deathsOnPlaythrough = PlayerPrefs.GetInt("Playthrough Deaths", savedDeathCount);
