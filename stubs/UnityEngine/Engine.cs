@@ -22,8 +22,7 @@ namespace UnityEngine
             scenes[index].build();
         }
 
-        // runs one frame; true when a level was loaded at its end
-        public static bool Frame()
+        public static void Frame()
         {
             var all = objects.SelectMany(o => o.components).ToList();
             var behaviours = all.OfType<MonoBehaviour>().ToList();
@@ -34,10 +33,9 @@ namespace UnityEngine
             drawn.Clear();
             foreach (var b in behaviours) Call(b, "OnGUI");
             Time.time += Time.deltaTime;
-            if (levelToLoad == null) return false;
+            if (levelToLoad == null) return;
             Load(levelToLoad.Value);
             levelToLoad = null;
-            return true;
         }
 
         // falls under gravity, moves by its velocity, and lands on the top of a renderer it comes down onto
