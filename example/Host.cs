@@ -92,9 +92,12 @@ public static class Host
             case "drag":
                 Input.touches.Add(new Touch { phase = TouchPhase.Began });
                 Press(KeyCode.Mouse0);
-                Input.mousePosition.x += float.Parse(argument);
-                Input.touches.Add(new Touch { phase = TouchPhase.Moved });
-                Frame();
+                for (int i = 0; i < 4; i++)
+                {
+                    Input.mousePosition.x += float.Parse(argument) / 4;
+                    Input.touches.Add(new Touch { phase = TouchPhase.Moved });
+                    Frame();
+                }
                 Input.touches.Add(new Touch { phase = TouchPhase.Ended });
                 Release(KeyCode.Mouse0);
                 break;

@@ -78,10 +78,12 @@ public class JobTests
         string dragged = Play("drag -1440");
         Assert.Contains("label MELDALIA\nlabel YOU NEED TO \nSCORE 20 TO UNLOCK", dragged);
         Assert.DoesNotContain("button characterCheckBtn", dragged);
+        Assert.Contains("label SLIME", Play("drag -5760"));
         Assert.Contains("label High Score  0", Play("click characterSelectCloseBtn"));
         Application.platform = RuntimePlatform.Android;
         Assert.Contains("label JUMPING MAN", Play("click characterSelectBtn"));
         Assert.Contains("label MELDALIA", Play("drag -2160"));
+        Assert.Contains("label SLIME", Play("drag -8640"));
         Assert.Single(Regex.Matches(output.ToString(), "Analytics: screen Character Selection"));
     }
 

@@ -92,6 +92,7 @@ public class SmoothScroll : MonoBehaviour{
 					
 					
 					v3Delta = v3Delta - v3LastPos;
+					v3LastPos += v3Delta;
 					
 					float x = v3Delta.x;
 					
@@ -104,7 +105,7 @@ public class SmoothScroll : MonoBehaviour{
 					moveCharacters(menu.playerX);
 					
 					if (menu.playerX <= differential*2 - 0.5f 
-						&& menu.playerX >= -differential*2 - 0.5f){
+						&& menu.playerX >= -differential*3 - 0.5f){
 						_selectedCharacter(menu.playerX);
 						moveToSelectedCharacter();
 					}
@@ -123,6 +124,7 @@ public class SmoothScroll : MonoBehaviour{
 				v3Delta = GetHitPoint();
 					
 				v3Delta = v3Delta - v3LastPos;
+				v3LastPos += v3Delta;
 					
 				float x = v3Delta.x;
 					
@@ -135,7 +137,7 @@ public class SmoothScroll : MonoBehaviour{
 				moveCharacters(menu.playerX);
 				
 				if (menu.playerX <= differential*2 - 0.5f  
-					&& menu.playerX >= -differential*2 - 0.5f){
+					&& menu.playerX >= -differential*3 - 0.5f){
 					_selectedCharacter(menu.playerX);
 					moveToSelectedCharacter();
 				}
