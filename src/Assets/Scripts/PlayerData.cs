@@ -14,30 +14,28 @@ public class PlayerData : MonoBehaviour {
 	
 	public static void checkForAchievements(int score){
 		
-		int playerScore = score;
-		
-		if (playerScore >= 20){
+		if (score >= 20){
 			if (PlayerPrefs.GetInt("Meldalia") == 0){
 				Debug.Log("Unlocked Meldalia");
 				PlayerPrefs.SetInt("Meldalia", 1);
 			}
 		}
 		
-		if (playerScore >= 30){
+		if (score >= 30){
 			if (PlayerPrefs.GetInt("Quasator") == 0){
 				Debug.Log("Quasator Unlocked");
 				PlayerPrefs.SetInt("Quasator", 1);
 			}
 		}
 		
-		if (playerScore >= 50){
+		if (score >= 50){
 			if (PlayerPrefs.GetInt("Pewds") == 0){
 				Debug.Log("Pewds Unlocked");
 				PlayerPrefs.SetInt("Pewds", 1);
 			}
 		}
 		
-		if (playerScore >= 65){
+		if (score >= 65){
 			if (PlayerPrefs.GetInt("Barns") == 0){
 				Debug.Log("Barns Unlocked");
 				PlayerPrefs.SetInt("Barns", 1);
