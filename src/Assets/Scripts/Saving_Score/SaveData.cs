@@ -95,7 +95,7 @@ public class SaveData : MonoBehaviour {
 			StreamReader reader = File.OpenText(_FileLocation+"\\"+_FileName);
 			string info = reader.ReadToEnd();
 			reader.Close();
-			_data = (string)info;
+			_data = info;
 			return true;
 		} else{
 			return false;
@@ -146,8 +146,8 @@ public class SaveData : MonoBehaviour {
 	// Assign Values from myData class to _player class
 	private void loadDataFromXML( Data obj ) {
 		Data.PData pd = obj.playerData;
-		Controls j = GetComponent<Controls>();
-		j.score = pd.score;
+		Controls controls = GetComponent<Controls>();
+		controls.score = pd.score;
 	}
  
 	// Save the Games Data via XML
