@@ -229,16 +229,13 @@ public class MainMenu : MonoBehaviour {
 		for (int i = 0; i < characters.Length;i++){
 			if (SmoothScroll.selectedCharacter == i){//If the grey section is hovering over the selected character, this code should run
 				
-				string descText = string.Empty;
-				string titleText = string.Empty;
-				string[] temp = new string[2];
-				temp = getCharacterDetails(i);
-				descText = temp[0];
-				titleText = temp[1];
+				string[] details = getCharacterDetails(i);
+				string titleText = details[0];
+				string descText = details[1];
 				
 				//Some dynamic text
-				GUI.Label(new Rect(width*titleX,height*titleY,width*titleSizeX,height*titleSizeY),descText,characterTitle);
-				GUI.Label(new Rect(width*descriptionX,height*descriptionY,width*descriptionSizeX,height*descriptionSizeY), titleText,characterDesc);
+				GUI.Label(new Rect(width*titleX,height*titleY,width*titleSizeX,height*titleSizeY),titleText,characterTitle);
+				GUI.Label(new Rect(width*descriptionX,height*descriptionY,width*descriptionSizeX,height*descriptionSizeY), descText,characterDesc);
 				
 				//This is to display the grey special characters
 				GUI.DrawTexture(new Rect(width*playerX + width*offsetX*i*0.95f,height*playerY*0.75f,width*playerSizeX*1.25f,height*playerSizeY*1.25f),greyedOutCharacters[i]);
@@ -258,54 +255,54 @@ public class MainMenu : MonoBehaviour {
 	
 	string[] getCharacterDetails(int i){
 		string text = "AVAILABLE SOON";
-		string desc = string.Empty;;
-		string[] desWithText = new string[2];
+		string title = string.Empty;
+		string[] titleWithText = new string[2];
 		if (i == 0){
-			desc = "JUMPING MAN";
+			title = "JUMPING MAN";
 			if (charactersOwned[i] == 0){
 				text = "JUMPING MAN";
 			}else if (charactersOwned[i] == 1){ 
 				text = "JUMPING MAN";
 			}
 		}else if (i == 1){
-			desc = "MELDALIA";
+			title = "MELDALIA";
 			if (charactersOwned[i] == 0){
 				text = "YOU NEED TO \nSCORE 20 TO UNLOCK";
 			}else if (charactersOwned[i] == 1){
 				text = "DESIGNER OF JUMPING MAN";
 			}
 		}else if (i == 2){
-			desc = "QUASATOR";
+			title = "QUASATOR";
 			if (charactersOwned[i] == 0){
 				text = "YOU NEED TO \nSCORE 30 TO UNLOCK";
 			}else if (charactersOwned[i] == 1){
 				text = "DEVELOPER OF JUMPING MAN";
 			}
 		}else if (i == 3){
-			desc = "PEWDS";
+			title = "PEWDS";
 			if (charactersOwned[i] == 0){
 				text = "YOU NEED TO \nSCORE 50 TO UNLOCK";
 			}else if (charactersOwned[i] == 1){
 				text = "BRO FIST!";
 			}
 		}else if (i == 4){
-			desc = "BARNS";
+			title = "BARNS";
 			if (charactersOwned[i] == 0){
 				text = "YOU NEED TO \nSCORE 65 TO UNLOCK";
 			}else if (charactersOwned[i] == 1){
 				text = "LOVES TO GIVE HUGS";
 			}
 		}else if (i == 5){
-			desc = "SLIME";
+			title = "SLIME";
 			if (charactersOwned[i] == 0){
 				
 			}else if (charactersOwned[i] == 1){
 				text = "AVAILABLE \n SOON!";
 			}
 		}
-		desWithText[0] = desc;
-		desWithText[1] = text;
-		return desWithText;
+		titleWithText[0] = title;
+		titleWithText[1] = text;
+		return titleWithText;
 	}
 	
 	void getCharactersOwned(){
