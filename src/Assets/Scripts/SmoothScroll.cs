@@ -56,7 +56,7 @@ public class SmoothScroll : MonoBehaviour{
 		//Keep the characters within the tolerance range so they don't scroll out of view
 		if (menu.playerX >= rightTolerance && menu.playerX <= leftTolerance) {
 			//While the player is within the tolerance, it'll run this codes
-			_selectedCharacter(menu.playerX);
+			selectCharacterAt(menu.playerX);
 			menu.playerX = deltaX;
 			
 		} else {
@@ -106,7 +106,7 @@ public class SmoothScroll : MonoBehaviour{
 					
 					if (menu.playerX <= differential*2 - 0.5f 
 						&& menu.playerX >= -differential*3 - 0.5f){
-						_selectedCharacter(menu.playerX);
+						selectCharacterAt(menu.playerX);
 						moveToSelectedCharacter();
 					}
 				}
@@ -138,7 +138,7 @@ public class SmoothScroll : MonoBehaviour{
 				
 				if (menu.playerX <= differential*2 - 0.5f  
 					&& menu.playerX >= -differential*3 - 0.5f){
-					_selectedCharacter(menu.playerX);
+					selectCharacterAt(menu.playerX);
 					moveToSelectedCharacter();
 				}
 			}
@@ -150,7 +150,6 @@ public class SmoothScroll : MonoBehaviour{
 		//Depending on which character has been selected, it'll move that character to the center
 		
 		float pegMove = 0; 
-		float selectTolerance = differential;  
 		
 		if (selectedCharacter == 0){
 			pegMove = (differential*2) - 0.5f;
@@ -169,7 +168,7 @@ public class SmoothScroll : MonoBehaviour{
 		menu.playerX = pegMove;
 	}
 	
-	void _selectedCharacter(float value){
+	void selectCharacterAt(float value){
 		
 		float pegMove = -0.5f; 
 		float selectTolerance = differential/2;  
