@@ -5,7 +5,7 @@ using UnityEngine;
 public class Controls : MonoBehaviour
 {
 
-    public float jumpPower = 200f;
+    public float jumpPower = minJumpPower;
     const float minJumpPower = 200f;
     const float maxJumpPower = 650f;
 
