@@ -412,7 +412,7 @@ public class Controls : MonoBehaviour
             GameObject mainCamera = Camera.main.gameObject;
 
             Vector3 currentMainCameraPos = mainCamera.transform.position;
-            Vector3 targetMainCameraPos = new Vector3(_targetPlatform.position.x * 0f + _targetPlatform.GetComponent<Renderer>().bounds.max.x + 6.323456f, currentMainCameraPos.y, currentMainCameraPos.z);
+            Vector3 targetMainCameraPos = new Vector3(_targetPlatform.GetComponent<Renderer>().bounds.max.x + 6.323456f, currentMainCameraPos.y, currentMainCameraPos.z);
 
 
             cameraMovement += 0.2f;

@@ -146,7 +146,7 @@ public class MainMenu : MonoBehaviour {
 	
 	void OnGUI () {
 		setFontSizes();
-		 GUI.DrawTexture(new Rect(0,height*0,width*4,height*4), background2);
+		 GUI.DrawTexture(new Rect(0,0,width*4,height*4), background2);
 		if (showCredits){
 			GUI.DrawTexture(new Rect(width*creditsTextureX,height*creditsTextureY,width*creditsTextureSizeX,height*creditsTextureSizeY), credits);
 			
