@@ -6,12 +6,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of shared/jobs.md played through the start's scenes and commands, then the rule tests.
-public class JobTests
+// Each thing the game does, played through the start's scenes and commands, then the rule tests.
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "jumping-man-tests", Guid.NewGuid().ToString());
         Application.platform = RuntimePlatform.LinuxPlayer;
