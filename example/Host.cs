@@ -92,9 +92,10 @@ public static class Host
             case "drag":
                 Input.touches.Add(new Touch { phase = TouchPhase.Began });
                 Press(KeyCode.Mouse0);
+                float step = float.Parse(argument) / 4;
                 for (int i = 0; i < 4; i++)
                 {
-                    Input.mousePosition.x += float.Parse(argument) / 4;
+                    Input.mousePosition.x += step;
                     Input.touches.Add(new Touch { phase = TouchPhase.Moved });
                     Frame();
                 }
